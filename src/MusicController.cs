@@ -59,6 +59,7 @@ public class MusicController : MonoBehaviour
             {
                 PlayerPrefs.SetFloat("SoundVolume", 0.9f);
             }
+            SoundVolume = PlayerPrefs.GetFloat("SoundVolume");
             SetSoundVolume(PlayerPrefs.GetFloat("SoundVolume"));
             return;
         }
