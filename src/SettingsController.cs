@@ -34,6 +34,8 @@ public class SettingsController : MonoBehaviour
         ItemSpawner.SpawnVelocity = 4f;
         SceneManager.LoadScene("Menu");
         SettingsPanel.gameObject.SetActive(false);
+        IsPaused = false;
+        Time.timeScale = 1;
     }
 
     public void OpenSettings()

@@ -70,6 +70,18 @@ public class MenuTests : Player
     }
 
     [Fact]
+    public void Job11_BackToMenuLeavesTheGameRunning()
+    {
+        Start();
+        Run("click Start");
+        Run("click SettingsButton");
+        Assert.Contains("== Menu ==", Run("click BackToMenu"));
+
+        Run("click Start");
+        Assert.Contains("(-730.00, 502.00, 0.00)", Run("wait 2"));
+    }
+
+    [Fact]
     public void Job12_SlidersShowSetAndSaveTheVolumes()
     {
         Start();
