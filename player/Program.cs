@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -20,7 +21,7 @@ public static class Program
     {
         Start(args);
         string line;
-        while (!quit && (line = System.Console.ReadLine()) != null)
+        while (!quit && (line = Console.ReadLine()) != null)
         {
             Command(line);
         }
@@ -46,7 +47,7 @@ public static class Program
 
     static int Argument(string[] args, string name, int fallback)
     {
-        int i = System.Array.IndexOf(args, name);
+        int i = Array.IndexOf(args, name);
         return i >= 0 && i + 1 < args.Length && int.TryParse(args[i + 1], out int value) ? value : fallback;
     }
 
@@ -56,7 +57,7 @@ public static class Program
     /// </summary>
     public static void Command(string line)
     {
-        string[] words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         GameObject target = words.Length > 1 ? Find(words[1]) : null;
         float number = 0;
         bool hasNumber = words.Length > 1 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out number);
@@ -75,21 +76,21 @@ public static class Program
                 target.GetComponent<Button>()?.onClick.Invoke();
                 break;
             case "slide" when words.Length == 3 && hasNumber && target?.GetComponent<Slider>() is Slider slider:
-                slider.value = System.Math.Clamp(number, 0f, 1f);
+                slider.value = Math.Clamp(number, 0f, 1f);
                 slider.onValueChanged.Invoke(slider.value);
                 break;
             case "wait" when words.Length == 2 && hasNumber:
-                for (int i = 0; i < System.Math.Round(number / FrameLength); i++)
+                for (int i = 0; i < Math.Round(number / FrameLength); i++)
                 {
                     Engine.Frame(FrameLength);
                 }
                 break;
             case "click":
             case "slide":
-                System.Console.WriteLine("nothing shown fits: " + line);
+                Console.WriteLine("nothing shown fits: " + line);
                 return;
             default:
-                System.Console.WriteLine("unknown command: " + line);
+                Console.WriteLine("unknown command: " + line);
                 return;
         }
         Engine.Frame(FrameLength);
@@ -125,7 +126,7 @@ public static class Program
     /// </summary>
     static void Print()
     {
-        System.Console.WriteLine("== " + SceneManager.GetActiveScene().name + " ==");
+        Console.WriteLine("== " + SceneManager.GetActiveScene().name + " ==");
         foreach (var (go, depth) in Shown())
         {
             string line = new string(' ', 2 * depth) + go.name;
@@ -145,7 +146,7 @@ public static class Program
             {
                 line += " " + go.transform.localPosition;
             }
-            System.Console.WriteLine(line);
+            Console.WriteLine(line);
         }
     }
 }
