@@ -59,7 +59,6 @@ public class MusicController : MonoBehaviour
             {
                 PlayerPrefs.SetFloat("SoundVolume", 0.9f);
             }
-            SoundVolume = PlayerPrefs.GetFloat("SoundVolume");
             SetSoundVolume(PlayerPrefs.GetFloat("SoundVolume"));
             return;
         }
@@ -70,8 +69,7 @@ public class MusicController : MonoBehaviour
     public void PlaySound(int SoundNumber)
     {
         Sounds.clip = sounds[SoundNumber];
-        // Reapplies SoundVolume on every play, so whatever value it holds wins over
-        // SetSoundVolume.
+        // Reapplies SoundVolume on every play; SetSoundVolume keeps it up to date.
         Sounds.volume = SoundVolume;
         Sounds.Play();
     }
@@ -83,6 +81,7 @@ public class MusicController : MonoBehaviour
 
     public void SetSoundVolume(float Volume)
     {
+        SoundVolume = Volume;
         Sounds.volume = Volume;
     }
 }
