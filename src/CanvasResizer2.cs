@@ -20,23 +20,23 @@ public class CanvasResizer2 : MonoBehaviour
 
     private void CanvasResize()
     {
-        float Wantedeight = 1.7777778f;
+        float WantedAspectRatio = 1.7777778f;
 
-        float Height = (float)Screen.width / (float)Screen.height;
-        float XXX = Wantedeight / Height;
+        float AspectRatio = (float)Screen.width / Screen.height;
+        float Scale = WantedAspectRatio / AspectRatio;
 
-        gameObject.transform.localScale = new Vector2(1, XXX);
+        gameObject.transform.localScale = new Vector2(1, Scale);
     }
 
     private void ImageResize()
     {
-        float Wantedeight = 1.7777778f;
+        float WantedAspectRatio = 1.7777778f;
 
-        float Height = (float)Screen.width / (float)Screen.height;
+        float AspectRatio = (float)Screen.width / Screen.height;
         // Overwrites any authored scale, unlike CanvasResizer.ImageResize, which multiplies into
         // it.
-        float XXX = Height / Wantedeight;
+        float Scale = AspectRatio / WantedAspectRatio;
 
-        gameObject.transform.localScale = new Vector2(1, XXX);
+        gameObject.transform.localScale = new Vector2(1, Scale);
     }
 }
