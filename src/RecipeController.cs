@@ -19,10 +19,9 @@ public class RecipeController : MonoBehaviour
             RecipeObjects[i] = transform.GetChild(i).GetComponent<RecipeObject>();
             if(i<3)
             {
-                Recipe RecipeScript = AllRecipes.Instance.EveryRecipes[RecipeNumbers[i]];
                 // Recipes must already hold six entries, because this assigns by index rather than
                 // adding.
-                Recipes[i] = RecipeScript;
+                Recipes[i] = AllRecipes.Instance.EveryRecipes[RecipeNumbers[i]];
                 RefreshStarsAndRecipe(i);
             }
             else
@@ -205,16 +204,16 @@ public class RecipeController : MonoBehaviour
 
         // The check runs before this slot is cleared, so offers are shown only when this becomes
         // the first empty slot.
-        bool WillBeFive = false;
+        bool HasEmptySlot = false;
         for (int i = 0; i < 3; i++)
         {
             if (Recipes[i] == null)
             {
-                WillBeFive = true;
+                HasEmptySlot = true;
             }
         }
 
-        if (!WillBeFive)
+        if (!HasEmptySlot)
         {
             ShowNewRecipes();
         }
@@ -231,8 +230,7 @@ public class RecipeController : MonoBehaviour
         Vector3Int RecipeNumbers = GetRandomUniqueNumbers();
         for(int i = 3; i < 6; i++)
         {
-            Recipe RecipeScript = AllRecipes.Instance.EveryRecipes[RecipeNumbers[i-3]];
-            Recipes[i] = RecipeScript;
+            Recipes[i] = AllRecipes.Instance.EveryRecipes[RecipeNumbers[i-3]];
 
             RecipeObjects[i].gameObject.SetActive(true);
             RefreshStarsAndRecipe(i);
